@@ -8,6 +8,8 @@ namespace SsAddin.Logic
 	{
 		public const string Header	= "X-BizPlusInfo";
 
+		internal BizLogic	Logic;
+
 		public bool		IgnoreItemSend	{ get; set; }
 		public uint		Warnings		{ get; set; }
 		public bool		AddedBcc		{ get; set; }

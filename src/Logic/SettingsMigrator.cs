@@ -8,6 +8,7 @@ namespace SsAddin.Logic
 {
 	public partial class SettingsMigrator
 	{
+		internal BizLogic				Logic;
 		internal SettingsVersionChecker	VersionChecker;
 
 		/// <summary>
@@ -379,8 +380,7 @@ namespace SsAddin.Logic
 				{
 					local_settings.Data.ToSendPassword.InsertPasswordPosition	= (Settings.Attacher.Local.SecToSendPassword.EInsertPasswordPosition)pospos;
 				}
-				// The same InsertPasswordPosition element also sets InsertPasswordNoSigunature.
-				pospos			= SsSettings.XmlSettings.ParseType<Settings.Attacher.Local.SecToSendPassword.EInsertPasswordPosition>(xmlNode, "InsertPasswordPosition", null);
+				pospos			= SsSettings.XmlSettings.ParseType<Settings.Attacher.Local.SecToSendPassword.EInsertPasswordPosition>(xmlNode, "InsertPasswordNoSigunature", null);
 				if(pospos != null)
 				{
 					local_settings.Data.ToSendPassword.InsertPasswordNoSigunature	= (Settings.Attacher.Local.SecToSendPassword.EInsertPasswordPosition)pospos;
