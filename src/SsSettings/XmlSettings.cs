@@ -92,10 +92,13 @@ namespace SsSettings
 		}
 		public bool Write()
 		{
-			StringWriter	writer		= new StringWriter();
-			new XmlSerializer(typeof(T)).Serialize(writer, this.Data);
+			StringWriter	text		= new StringWriter();
+			using(XmlWriter writer = XmlWriter.Create(text, new XmlWriterSettings { Indent = true, OmitXmlDeclaration = true }))
+			{
+				new XmlSerializer(typeof(T)).Serialize(writer, this.Data);
+			}
 			Directory.CreateDirectory(Path.GetDirectoryName(this.FileName));
-			this.WriteText(this.FileName, writer.ToString());
+			this.WriteText(this.FileName, text.ToString());
 			return true;
 		}
 		protected virtual string ReadText(string file_name)
