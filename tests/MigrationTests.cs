@@ -69,7 +69,7 @@ namespace SsAddin.Tests
 		[Fact]
 		public void FailedMigrationIsLoggedAndTriedAgainAtTheNextStart()
 		{
-			OldFiles(null, null);
+			OldFiles(null, LocalXml);
 			File.WriteAllText(new SettingsVersionChecker(new BizLogic()).OldGlobalSettingsFile, "<G>not encrypted</G>");
 			Start();
 			Assert.NotEmpty(File.ReadAllText(Path.Combine(BizLogic.Folder(Environment.SpecialFolder.LocalApplicationData), "SsAddin.log")));

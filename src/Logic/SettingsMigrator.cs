@@ -13,8 +13,8 @@ namespace SsAddin.Logic
 
 		/// <summary>
 		/// The global file is migrated before the local one, and each step runs only when its old
-		/// file exists. The value returned is that of the last step that ran, or true when neither
-		/// file exists.
+		/// file exists. The value returned is true only when every step that ran succeeded, or when
+		/// neither file exists.
 		/// </summary>
 		internal bool AttacherMigrator(string old_global_file, string old_local_file)
 		{
@@ -26,7 +26,7 @@ namespace SsAddin.Logic
 			}
 			if (File.Exists(VersionChecker.OldLocalSettingsFile))
 			{
-				bResult = this.migrateAttacherLocal(old_local_file);
+				bResult &= this.migrateAttacherLocal(old_local_file);
 			}
 
 			return bResult;
