@@ -446,12 +446,12 @@ namespace SsAddin.Logic
 			bool	bResult			= false;
 
 			SettingsMigrator	sm	= new SettingsMigrator(logic);
-			bool	bResult2		= sm.checkNeedMigration();
-			if(bResult2)
+			bool	bNeedMigration	= sm.checkNeedMigration();
+			if(bNeedMigration)
 			{
 				bResult				= sm.Migrate();
 			}
-			if(bResult2 & bResult)
+			if(bNeedMigration & bResult)
 			{
 				bResult				= sm.setCurrentVersion();
 			}
