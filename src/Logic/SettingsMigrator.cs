@@ -375,15 +375,15 @@ namespace SsAddin.Logic
 				{
 					local_settings.Data.ToSendPassword.InsertFormat		= System.Text.Encoding.UTF8.GetBytes(format);
 				}
-				Settings.Attacher.Local.SecToSendPassword.EInsertPasswordPosition?	pospos		= SsSettings.XmlSettings.ParseType<Settings.Attacher.Local.SecToSendPassword.EInsertPasswordPosition>(xmlNode, "InsertPasswordPosition", null);
-				if(pospos != null)
+				Settings.Attacher.Local.SecToSendPassword.EInsertPasswordPosition?	position	= SsSettings.XmlSettings.ParseType<Settings.Attacher.Local.SecToSendPassword.EInsertPasswordPosition>(xmlNode, "InsertPasswordPosition", null);
+				if(position != null)
 				{
-					local_settings.Data.ToSendPassword.InsertPasswordPosition	= (Settings.Attacher.Local.SecToSendPassword.EInsertPasswordPosition)pospos;
+					local_settings.Data.ToSendPassword.InsertPasswordPosition	= (Settings.Attacher.Local.SecToSendPassword.EInsertPasswordPosition)position;
 				}
-				pospos			= SsSettings.XmlSettings.ParseType<Settings.Attacher.Local.SecToSendPassword.EInsertPasswordPosition>(xmlNode, "InsertPasswordNoSigunature", null);
-				if(pospos != null)
+				position		= SsSettings.XmlSettings.ParseType<Settings.Attacher.Local.SecToSendPassword.EInsertPasswordPosition>(xmlNode, "InsertPasswordNoSigunature", null);
+				if(position != null)
 				{
-					local_settings.Data.ToSendPassword.InsertPasswordNoSigunature	= (Settings.Attacher.Local.SecToSendPassword.EInsertPasswordPosition)pospos;
+					local_settings.Data.ToSendPassword.InsertPasswordNoSigunature	= (Settings.Attacher.Local.SecToSendPassword.EInsertPasswordPosition)position;
 				}
 				var	picfile			= SsSettings.XmlSettings.ParseType<string>(xmlNode, "PictureFileName", null);
 				if(!string.IsNullOrEmpty(picfile))
