@@ -112,11 +112,10 @@ namespace SsAddin.Logic
 				{
 					global_settings.Data.Attachment.ArchiveType				= archivetype;
 				}
-				// confirmevery is reused here to carry ChangeFileExtension.
-				confirmevery		= SsSettings.XmlSettings.ParseSsType<bool>(xmlNode, "ChangeFileExtension", null);
-				if(confirmevery != null)
+				var	changeext		= SsSettings.XmlSettings.ParseSsType<bool>(xmlNode, "ChangeFileExtension", null);
+				if(changeext != null)
 				{
-					global_settings.Data.Attachment.ChangeFileExtension		= confirmevery;
+					global_settings.Data.Attachment.ChangeFileExtension		= changeext;
 				}
 				var	fileextension	= SsSettings.XmlSettings.ParseSsType<string>(xmlNode, "FileExtension", null);
 				if(fileextension != null)
@@ -141,10 +140,10 @@ namespace SsAddin.Logic
 				{
 					global_settings.Data.MakingPassword.AutoGenerate	= autogen;
 				}
-				autogen				= SsSettings.XmlSettings.ParseSsType<bool>(xmlNode, "ConfirmPassword", null);
-				if(autogen != null)
+				var	confirm			= SsSettings.XmlSettings.ParseSsType<bool>(xmlNode, "ConfirmPassword", null);
+				if(confirm != null)
 				{
-					global_settings.Data.MakingPassword.ConfirmPassword	= autogen;
+					global_settings.Data.MakingPassword.ConfirmPassword	= confirm;
 				}
 				var	mincharacters	= SsSettings.XmlSettings.ParseSsType<int>(xmlNode, "MinCharacters", null);
 				if(mincharacters != null)
@@ -210,10 +209,10 @@ namespace SsAddin.Logic
 				{
 					global_settings.Data.ToSendPassword.InsertPasswordType	= inserttype;
 				}
-				nextmail			= SsSettings.XmlSettings.ParseSsType<bool>(xmlNode, "NotifyFullPassword", null);
-				if(nextmail != null)
+				var	notifyfull		= SsSettings.XmlSettings.ParseSsType<bool>(xmlNode, "NotifyFullPassword", null);
+				if(notifyfull != null)
 				{
-					global_settings.Data.ToSendPassword.NotifyFullPassword	= nextmail;
+					global_settings.Data.ToSendPassword.NotifyFullPassword	= notifyfull;
 				}
 			}
 			catch
@@ -340,10 +339,10 @@ namespace SsAddin.Logic
 				{
 					local_settings.Data.MakingPassword.CopyToClipboard	= (bool)copyto;
 				}
-				copyto			= SsSettings.XmlSettings.ParseType<bool>(xmlNode, "MaskPassword", null);
-				if(copyto != null)
+				bool?	mask		= SsSettings.XmlSettings.ParseType<bool>(xmlNode, "MaskPassword", null);
+				if(mask != null)
 				{
-					local_settings.Data.MakingPassword.MaskPassword		= (bool)copyto;
+					local_settings.Data.MakingPassword.MaskPassword		= (bool)mask;
 				}
 			}
 			catch
@@ -395,10 +394,10 @@ namespace SsAddin.Logic
 				{
 					local_settings.Data.ToSendPassword.Italic			= (bool)italic;
 				}
-				italic			= SsSettings.XmlSettings.ParseType<bool>(xmlNode, "Bold", null);
-				if(italic != null)
+				bool?	bold		= SsSettings.XmlSettings.ParseType<bool>(xmlNode, "Bold", null);
+				if(bold != null)
 				{
-					local_settings.Data.ToSendPassword.Bold				= (bool)italic;
+					local_settings.Data.ToSendPassword.Bold				= (bool)bold;
 				}
 			}
 			catch
