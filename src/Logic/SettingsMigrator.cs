@@ -470,7 +470,7 @@ namespace SsAddin.Logic
 				// If reading either version throws, the error is logged and no migration is
 				// attempted.
 				int	curVersion		= this.Logic.addinLocalSettings.Data.Option.SettingsVersion;
-				int settingsVer		= global::SsOutlook.AddinLogic.ProductInformation.SettingsVersion;
+				int settingsVer		= SsOutlook.AddinLogic.ProductInformation.SettingsVersion;
 				if(curVersion < settingsVer)
 				{
 					bResult			= true;
@@ -491,7 +491,7 @@ namespace SsAddin.Logic
 			{
 				// The stored version is set to the product's version, so the next check finds them
 				// equal and skips migration.
-				this.Logic.addinLocalSettings.Data.Option.SettingsVersion	= global::SsOutlook.AddinLogic.ProductInformation.SettingsVersion;
+				this.Logic.addinLocalSettings.Data.Option.SettingsVersion	= SsOutlook.AddinLogic.ProductInformation.SettingsVersion;
 				bResult		= this.Logic.addinLocalSettings.WriteNoInvoke();
 			}
 			catch(Exception e)
